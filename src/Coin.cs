@@ -9,12 +9,12 @@ public class Coin : MonoBehaviour
     private void Awake(){
         var _collider = GetComponent<Collider2D>();
         _collider.isTrigger = true;
-        // A lower-case method name, so Unity does not call it on collisions; it runs only here,
-        // with the coin's own collider.
-        onTriggerEnter2D(_collider);
+        // Called here with the coin's own collider, which is not tagged "Player", so nothing happens;
+        // the engine calls it again when a collider enters the trigger.
+        OnTriggerEnter2D(_collider);
     }
 
-    private void onTriggerEnter2D(Collider2D collision){
+    private void OnTriggerEnter2D(Collider2D collision){
         if (collision.CompareTag("Player")){
             Debug.Log("hit");
             Destroy(gameObject);
