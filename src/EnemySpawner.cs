@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 /// <summary>
-/// Wave counters and thresholds are static and are not reset here, so they carry over into a
-/// reloaded scene.
+/// Wave counters and thresholds are static; Start sets them afresh, so a reloaded scene starts over
+/// at wave 1.
 /// </summary>
 public class EnemySpawner : MonoBehaviour
 {
@@ -99,15 +99,17 @@ public class EnemySpawner : MonoBehaviour
     void Start()
     {
         wave = 1;
-        // The thresholds use +=, so each Start adds to what an earlier scene load left behind.
-        wave1Threshold += swordsmanLimitWave1 + clubmanLimitWave1 + speedsterLimitWave1;
-        wave2Threshold += swordsmanLimitWave2 + clubmanLimitWave2 + speedsterLimitWave2;
-        wave3Threshold += swordsmanLimitWave3 + clubmanLimitWave3 + speedsterLimitWave3;
-        wave4Threshold += swordsmanLimitWave4 + clubmanLimitWave4 + speedsterLimitWave4;
-        wave5Threshold += swordsmanLimitWave5 + clubmanLimitWave5 + speedsterLimitWave5;
-        wave6Threshold += swordsmanLimitWave6 + clubmanLimitWave6 + speedsterLimitWave6;
-        wave7Threshold += swordsmanLimitWave7 + clubmanLimitWave7 + speedsterLimitWave7;
-        wave8Threshold += swordsmanLimitWave8 + clubmanLimitWave8 + speedsterLimitWave8;
+        defeatedEnemies = 0;
+        spawnedEnemies = 0;
+        currentLimit = 0;
+        wave1Threshold = swordsmanLimitWave1 + clubmanLimitWave1 + speedsterLimitWave1;
+        wave2Threshold = swordsmanLimitWave2 + clubmanLimitWave2 + speedsterLimitWave2;
+        wave3Threshold = swordsmanLimitWave3 + clubmanLimitWave3 + speedsterLimitWave3;
+        wave4Threshold = swordsmanLimitWave4 + clubmanLimitWave4 + speedsterLimitWave4;
+        wave5Threshold = swordsmanLimitWave5 + clubmanLimitWave5 + speedsterLimitWave5;
+        wave6Threshold = swordsmanLimitWave6 + clubmanLimitWave6 + speedsterLimitWave6;
+        wave7Threshold = swordsmanLimitWave7 + clubmanLimitWave7 + speedsterLimitWave7;
+        wave8Threshold = swordsmanLimitWave8 + clubmanLimitWave8 + speedsterLimitWave8;
         
         
 
