@@ -34,6 +34,7 @@ public class Character2DController : MonoBehaviour
     private float currentDashTimer;
     private float dashDirection;
     private bool isParrying;
+    private bool isDead;
     public float maxParryTime;
     private float currentParryTimer;
     private float delay = 0.5f;
@@ -97,10 +98,11 @@ public class Character2DController : MonoBehaviour
         {
             
             dealDamage("parry");
-            // The parry timer is reduced by one frame's time per blocked hit, not per frame.
+            // A blocked hit also takes one frame's time off the parry timer; Update counts it down
+            // every frame.
             currentParryTimer -= Time.deltaTime;
             
-            if (currentDashTimer <= 0)
+            if (currentParryTimer <= 0)
             {
                 isParrying = false;
             }
@@ -119,10 +121,10 @@ public class Character2DController : MonoBehaviour
         }
         
 
-        // Checked after every hit, so a further hit while already at zero starts another Die
-        // coroutine.
-        if (currentHealth <= 0)
+        // Only the first hit at zero starts the Die coroutine.
+        if (currentHealth <= 0 && !isDead)
         {
+            isDead = true;
             animator.SetBool("isDead", true);
             
             
@@ -260,6 +262,16 @@ public class Character2DController : MonoBehaviour
         inGame.x = Mathf.Clamp01(inGame.x);
         transform.position = Camera.main.ViewportToWorldPoint(inGame);
         
+        // A parry lasts maxParryTime, input blocked or not.
+        if (isParrying)
+        {
+            currentParryTimer -= Time.deltaTime;
+            if (currentParryTimer <= 0)
+            {
+                isParrying = false;
+            }
+        }
+
         if (canMove){   // Disables inputing when player is killed
 
             // E or Q opens a 0.5 second window in which Horizontal, Down or Up turn into dash,
@@ -347,6 +359,8 @@ public class Character2DController : MonoBehaviour
             }  else if (up == true && special == true) {
                 
                 knockbackAttack();
+                // Up is used up, so one press pushes once.
+                up = false;
                 soundPlayer.clip = dashSound;
                 soundPlayer.Play();
 

@@ -99,6 +99,7 @@ public class EnemySpawner : MonoBehaviour
     void Start()
     {
         wave = 1;
+        endgame = false;
         defeatedEnemies = 0;
         spawnedEnemies = 0;
         currentLimit = 0;

@@ -128,12 +128,20 @@ public class JobTests
     {
         Begin("MVP");
         Enemy enemy = Foe(1.1f);
+        Host.Run("wait 0.2");
         string status = Host.Run("press E Down");
         Assert.Contains("sprite=parry", status);
         Assert.Contains("sounds: parry", status);
         Host.Run("wait 0.7");
         Assert.True(enemy.currentHealth <= 0);
         Assert.Equal(100, Character2DController.currentHealth);
+
+        // A parry that meets no hit within maxParryTime runs out.
+        Begin("MVP");
+        Host.Run("press E Down");
+        enemy = Foe(1.1f);
+        Host.Run("wait 0.7");
+        Assert.Equal((30, 85), (enemy.currentHealth, Character2DController.currentHealth));
     }
 
     [Fact]
@@ -152,8 +160,8 @@ public class JobTests
     {
         Begin("MVP");
         Enemy enemy = Foe(1.1f);
-        Host.Run("press E Up");
-        Host.Run("wait 0.1");
+        Assert.Contains("sounds: dash", Host.Run("press E Up"));
+        Assert.DoesNotContain("dash", Host.Run("wait 0.1"));
         Assert.True(enemy.transform.position.x - Player.transform.position.x > 1.3f);
         Assert.Equal(30, enemy.currentHealth);
     }
@@ -254,6 +262,10 @@ public class JobTests
         Assert.Equal("MVP", Engine.scene);
         Host.Run("wait 0.2");
         Assert.Equal("TitleScene", Engine.scene);
+        // Played again, the fight starts over.
+        Host.Run("click Begin");
+        Host.Run("click Play");
+        Assert.Equal((false, 1, 0), (EnemySpawner.endgame, EnemySpawner.wave, EnemySpawner.defeatedEnemies));
     }
 
     [Fact]
